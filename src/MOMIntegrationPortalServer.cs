@@ -43,15 +43,10 @@ namespace SelsaRo.AIF.MOM.MOMIntegrationPortal
             m_oConnection = oConnection;
         }
 
-        /// <summary>
-        /// The published object never expires.
-        /// </summary>
         public override object InitializeLifetimeService()
         {
             return null;
         }
-
-        #region Sessions, errors and helpers
 
         /// <summary>
         /// Returns the errors of the session; an unknown session throws.
@@ -161,9 +156,6 @@ namespace SelsaRo.AIF.MOM.MOMIntegrationPortal
             return Execute(sSessionID, "DELETE FROM " + sTable + " WHERE " + sKeyColumn + "=?", oKey);
         }
 
-        /// <summary>
-        /// Quotes a value for SQL text by doubling its single quotes.
-        /// </summary>
         private static string Quote(object oValue)
         {
             return oValue == null || oValue is DBNull ? "NULL" : "'" + oValue.ToString().Replace("'", "''") + "'";
@@ -199,10 +191,6 @@ namespace SelsaRo.AIF.MOM.MOMIntegrationPortal
                     , Quote(oLayer.AppType) + "," + sAppSys + "," + sAppType, ",FriendName", "," + Quote(oLayer.AppTypeName));
             return sAppType;
         }
-
-        #endregion
-
-        #region IMOMIntegrationPortal
 
         public string GetMOMSrvConfiguration(string sSessionID)
         {
@@ -242,10 +230,6 @@ namespace SelsaRo.AIF.MOM.MOMIntegrationPortal
         {
             m_oSessions.Remove(sSessionID + "");
         }
-
-        #endregion
-
-        #region IMOMBaseSetting
 
         public DataSet GetAppSystems(string sSessionID)
         {
@@ -601,10 +585,6 @@ namespace SelsaRo.AIF.MOM.MOMIntegrationPortal
                 , iOriginAppSys, iOriginAppType, iOriginAppTag, iOriginMsgType, sEndPointID, sDes) != -1;
         }
 
-        #endregion
-
-        #region ISystemIntegration
-
         public DataSet GetIBEntities(string sSessionID)
         {
             return Get(sSessionID, "SELECT * FROM IBEntity");
@@ -715,9 +695,6 @@ namespace SelsaRo.AIF.MOM.MOMIntegrationPortal
             return GetValue(sSessionID, "SELECT ExtendProperties FROM MsgType WHERE MsgTypeID=?", iMsgTypeID);
         }
 
-        /// <summary>
-        /// Extended properties are kept as key=value; text.
-        /// </summary>
         public string GetMsgTypeExPropertyForIB(int iMsgTypeID, string sKey, string sSessionID)
         {
             string sProperties = GetMsgTypeExPropertiesForIB(iMsgTypeID, sSessionID);
@@ -1031,7 +1008,5 @@ namespace SelsaRo.AIF.MOM.MOMIntegrationPortal
                     + Quote(oRow["MsgType"]) + ")", "", "");
             return oScript.ToString();
         }
-
-        #endregion
     }
 }

@@ -1,7 +1,4 @@
-/*
- * Every test gets a portal of its own: the default configuration copied into a new folder, so a
- * new database, opened by Program.CreateServer as the program opens it.
- */
+// Every test gets a portal of its own, on a new database, as Program creates it.
 using System;
 using System.Data;
 using System.IO;
@@ -34,9 +31,6 @@ namespace SelsaRo.AIF.MOM.MOMIntegrationPortal
             return oData.Tables[0].Rows.Count;
         }
 
-        /// <summary>
-        /// The sColumn value of the first row, as text.
-        /// </summary>
         protected static string Cell(DataSet oData, string sColumn)
         {
             return oData.Tables[0].Rows[0][sColumn].ToString();

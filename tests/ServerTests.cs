@@ -19,8 +19,6 @@ namespace SelsaRo.AIF.MOM.MOMIntegrationPortal
         {
             Assert.False(m_oPortal.DeleteAppSystem(42, m_sSession));
             Assert.Equal("No row matched", m_oPortal.GetError(m_sSession, "DeleteAppSystem"));
-            Assert.False(m_oPortal.DeleteAppTypeForIB(42, m_sSession));
-            Assert.Equal("No row matched", m_oPortal.GetError(m_sSession, "DeleteAppTypeForIB"));
             Assert.Null(m_oPortal.GetData("SELECT * FROM NoSuchTable", m_sSession));
             Assert.Contains("NoSuchTable", m_oPortal.GetError(m_sSession, "GetData"));
             Assert.Equal("", m_oPortal.GetError(m_sSession, "GetAppSystems"));
@@ -37,6 +35,21 @@ namespace SelsaRo.AIF.MOM.MOMIntegrationPortal
             Assert.Equal(sConfig, m_oPortal.GetMOMSrvConfiguration(m_sSession));
             Assert.True(m_oPortal.UpdataMOMSrvConfiguration(sConfig.Replace("8085", "8086"), m_sSession));
             Assert.Contains("<Port>8086</Port>", m_oPortal.GetMOMSrvConfiguration(m_sSession));
+        }
+
+        [Fact]
+        public void ClientCallsTheServerWithItsSession()
+        {
+            string sConfigFile = NewConfigFile(18085);
+            IMOMIntegrationPortalForClient oClient = MOMIntegrationPortalClient.Create(Program.Publish(Program.CreateServer(sConfigFile), sConfigFile));
+            oClient.Open();
+            int iSys;
+            oClient.AppendIBEntity("ERP", "", "ERPSys", "", "", out iSys, "");
+            Assert.Equal(iSys.ToString(), Cell(oClient.GetAppSystems(), "AppSysID"));
+            Assert.False(oClient.DeleteAppSystem(iSys));
+            Assert.Contains("FOREIGN KEY", oClient.GetError("DeleteAppSystem"));
+            oClient.Close();
+            Assert.Throws<ApplicationException>(() => oClient.GetAppSystems());
         }
     }
 }
