@@ -65,7 +65,8 @@ namespace SelsaRo.AIF.MOM.MOMIntegrationPortal
         [Fact]
         public void NamesResolveForSubscriptionSchemaAndUnregistration()
         {
-            int iOrigin, iTarget, iCrmTag = AppendInterface("CRM", out iTarget);
+            int iOrigin, iTarget;
+            AppendInterface("CRM", out iTarget);
             AppendInterface("ERP", out iOrigin);
             Assert.Equal("S1", m_oPortal.SubscibeByNewConsumer("S1", "", "ERP", "Sales", "Out", "Order", "CRM", "Sales", "Out", "Order", "", "", m_sSession));
             Assert.Equal(iTarget.ToString(), Cell(m_oPortal.GetMsgChannelForIB("S1", m_sSession), "TargetMsgType"));
